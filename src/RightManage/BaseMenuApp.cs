@@ -330,10 +330,8 @@ namespace Right.Application.RightManage
                         FunDetailEntity.F_OrganizationId = modProject.F_OrganizationId;
                         FunDetailEntity.F_StrongHoldId = modProject.F_StrongHoldId;
                         FunDetailEntity.F_CompanyId = modProject.F_CompanyId;
-                        // These two assignments set the function-number record again, not the
-                        // button. That record was already inserted above.
-                        moduleFuncModel.F_CreatorUserId = userId;
-                        moduleFuncModel.F_CreatorTime = DateTime.Now;
+                        FunDetailEntity.F_CreatorUserId = userId;
+                        FunDetailEntity.F_CreatorTime = DateTime.Now;
                         dataBase.Insert(FunDetailEntity);
                         #endregion
 
@@ -599,10 +597,8 @@ namespace Right.Application.RightManage
                         FunDetailEntity.F_OrganizationId = modProject.F_OrganizationId;
                         FunDetailEntity.F_StrongHoldId = modProject.F_StrongHoldId;
                         FunDetailEntity.F_CompanyId = modProject.F_CompanyId;
-                        // These two assignments set the function-number record again, not the
-                        // button.
-                        moduleFuncModel.F_CreatorUserId = userId;
-                        moduleFuncModel.F_CreatorTime = DateTime.Now;
+                        FunDetailEntity.F_CreatorUserId = userId;
+                        FunDetailEntity.F_CreatorTime = DateTime.Now;
                         dataBase.Insert(FunDetailEntity);
                         #endregion
 

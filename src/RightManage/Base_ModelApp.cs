@@ -69,9 +69,8 @@ namespace Right.Application.RightManage
         public bool CheckModelInProject(string projectId)
         {
             var expression = ExtLinq.True<Base_ModelEntity>();
-            // This compares against F_ProjectCode, so the argument must be a project code even
-            // though it is named projectId.
-            expression = expression.And(t => t.F_ProjectCode == projectId);
+            // Modules belong to a project through F_ProjectId, as in GetModelListByProject.
+            expression = expression.And(t => t.F_ProjectId == projectId);
             return service.IQueryable(expression).Any();
         }
         /// <summary>

@@ -1,0 +1,9 @@
+using Right.Data;
+using Right.Domain.Entity.SystemManage;
+
+namespace Right.Domain.IRepository.SystemManage
+{
+    public interface IBASE_BUTTONRepository : IRepositoryBase<BASE_BUTTONEntity>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Right.Data;
+using Right.Domain.Entity.RightManage;
+
+namespace Right.Repository.RightManage
+{
+    public class V_SingleButtonListRepository : RepositoryBase<V_SingleButtonListEntity>
+    {
+    }
+}
