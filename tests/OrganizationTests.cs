@@ -42,19 +42,17 @@ namespace Right.Application.Tests
         [Fact]
         public void ThreeLayersAreWalkedUpAndDown()
         {
-            var group = Add("G01", "Group", 1, "0");
-            var hold = Add("S01", "North", 2, group.F_Id);
-            var company = Add("C01", "Acme", 3, hold.F_Id);
+            var ids = AddCompany();
 
-            var info = app.GetOrgInfo(company.F_Id);
-            Assert.Equal(new[] { group.F_Id, hold.F_Id, company.F_Id }, new[] { info.F_OrganizationId, info.F_StrongHoldId, info.F_CompanyId });
-            Assert.Null(app.GetOrgInfo(hold.F_Id).F_CompanyId);
-            Assert.Equal(3, app.GetOrgList(group.F_Id).Count);
-            Assert.Equal(company.F_Id, Assert.Single(app.GetOrgList(company.F_Id)).F_Id);
-            Assert.Equal(company.F_Id, Assert.Single(app.GetAllCompany()).F_Id);
+            var info = app.GetOrgInfo(ids[2]);
+            Assert.Equal(ids, new[] { info.F_OrganizationId, info.F_StrongHoldId, info.F_CompanyId });
+            Assert.Null(app.GetOrgInfo(ids[1]).F_CompanyId);
+            Assert.Equal(3, app.GetOrgList(ids[0]).Count);
+            Assert.Equal(ids[2], Assert.Single(app.GetOrgList(ids[2])).F_Id);
+            Assert.Equal(ids[2], Assert.Single(app.GetAllCompany()).F_Id);
 
-            var model = app.GetCompanyInfoById(company.F_Id);
-            Assert.Equal(new[] { "C01", "Acme", "S01", "North", "G01", "Group" },
+            var model = app.GetCompanyInfoById(ids[2]);
+            Assert.Equal(new[] { "O3", "Unit 3", "O2", "Unit 2", "O1", "Unit 1" },
                 new[] { model.CompanyCode, model.CompanyName, model.StrongHoldCode, model.StrongHoldName, model.OrganizationCode, model.OrganizationName });
         }
 
