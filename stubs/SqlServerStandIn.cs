@@ -55,7 +55,6 @@ namespace SqlServerStandIn
             public StandInConfiguration()
             {
                 SetProviderFactory("System.Data.SQLite", SQLiteFactory.Instance);
-                SetProviderFactory("System.Data.SQLite.EF6", SQLiteProviderFactory.Instance);
                 SetProviderServices("System.Data.SQLite", (DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)));
                 SetDefaultConnectionFactory(new ConnectionFactory());
                 SetModelStore(new DateDiffModelStore());
