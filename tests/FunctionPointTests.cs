@@ -26,6 +26,7 @@ namespace Right.Application.Tests
             Add("102", "p1", "m1", "menu");
             Add("9", "p1", "m2", "button", 0);
             Add("201", "p2", "m3", "button", 1, "c2");
+            Add("30", "p2", "m3", "button", 1, "c2");
 
             Assert.Equal("102", Assert.Single(app.GetList("Point 102")).F_FunctionCode);
             var page = new Pagination { rows = 1, page = 1, sidx = "F_FunctionCode", sord = "desc" };
@@ -43,6 +44,7 @@ namespace Right.Application.Tests
             Assert.True(app.CheckRelationFunciton("m1"));
             Assert.False(app.CheckRelationFunciton("m9"));
             Assert.Equal("102", app.GetMaxCodeInModel("m1").F_FunctionCode);
+            Assert.Equal("201", app.GetMaxCodeInModel("m3").F_FunctionCode);
 
             app.SubmitForm(new Base_FunctionNOEntity { F_FunctionName = "Renamed" }, point.F_Id);
             var saved = app.GetForm(point.F_Id);

@@ -37,7 +37,7 @@ namespace Right.Application.Tests
         }
 
         /// <summary>
-        /// A signed-in operator, project P1 of company c1 with module M1 (numbers 100 to 103) and menu Orders.
+        /// A signed-in operator, project P1 of company c1 with modules M1 (numbers 100 to 103) and M2 (from 9) and menu Orders.
         /// </summary>
         private string AddProject(out string menuId)
         {
@@ -45,6 +45,7 @@ namespace Right.Application.Tests
             var project = new Base_ProjectEntity { F_ProjectCode = "P1", F_CompanyId = "c1" };
             new Base_ProjectApp().SubmitForm(project, "");
             new Base_ModelApp().SubmitForm(new Base_ModelEntity { F_ModelCode = "M1", F_ProjectId = project.F_Id, F_FunctionNoFrom = 100, F_FunctionNoTo = 103 }, "", "");
+            new Base_ModelApp().SubmitForm(new Base_ModelEntity { F_ModelCode = "M2", F_ProjectId = project.F_Id, F_FunctionNoFrom = 9 }, "", "");
             menuId = Add("Orders", "menu", 2, "0", project.F_Id).F_Id;
             return project.F_Id;
         }
@@ -89,6 +90,11 @@ namespace Right.Application.Tests
             var points = new BaseFunctionApp().GetList("");
             Assert.Equal(new[] { "100:Add", "101:Remove", "103:Edit" }, points.Select(p => p.F_FunctionCode + ":" + p.F_FunctionName));
             Assert.Equal(buttons.Select(b => b.F_FunctionId), points.Select(p => p.F_Id));
+
+            // Codes 9 and 10 are taken: the next is 11, not 10 again.
+            Assert.True(app.SaveButtonExport(Sheet(new[] { "b9", "B9", "", "pg", "M2" }, new[] { "b10", "B10", "", "pg", "M2" }), menuId, projectId, out msg), msg);
+            Assert.True(app.SaveButtonExport(Sheet(new[] { "b11", "B11", "", "pg", "M2" }), menuId, projectId, out msg), msg);
+            Assert.Equal("11", app.GetList().Single(b => b.F_Code == "b11").F_FunctionCode);
         }
 
         [Fact]
@@ -122,6 +128,10 @@ namespace Right.Application.Tests
             Assert.False(app.SaveSingleButtonExport(Sheet(new[] { "del", "Delete", "", "pg", "M1", "" }), projectId, out msg));
             Assert.Equal("第1条数据，归属菜单不能为空！", msg);
             Assert.Single(new BaseFunctionApp().GetList());
+
+            Assert.True(app.SaveSingleButtonExport(Sheet(new[] { "b9", "B9", "", "pg", "M2", "Orders" }, new[] { "b10", "B10", "", "pg", "M2", "Orders" }), projectId, out msg), msg);
+            Assert.True(app.SaveSingleButtonExport(Sheet(new[] { "b11", "B11", "", "pg", "M2", "Orders" }), projectId, out msg), msg);
+            Assert.Equal("11", app.GetList().Single(b => b.F_Code == "b11").F_FunctionCode);
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace Right.Application.Tests
             new Base_UserRoleRepository().Insert(new Base_UserRoleEntity { F_Id = "ur1", F_UId = bob.F_Id, F_RId = "r1" });
 
             var saved = app.GetForm(alice.F_Id);
-            Assert.Equal(org, new[] { saved.F_OrganizationId, saved.F_StrongHoldId, saved.F_CompanyId });
+            Assert.Equal(new[] { org[0], org[1], org[2], "******" }, new[] { saved.F_OrganizationId, saved.F_StrongHoldId, saved.F_CompanyId, saved.F_PassWord });
             Assert.Equal(2, app.GetList("D1").Count);
             Assert.Equal("bob", Assert.Single(app.GetList("", "bob")).F_UserId);
             Assert.Equal("bob", Assert.Single(app.GetList("", "", "r1")).F_UserId);
@@ -103,8 +103,8 @@ namespace Right.Application.Tests
             AddUser(AddCompany()[2], "alice");
             AddUser("", "bob");
             var view = new V_UserLoginApp();
-            Assert.Equal("alice", Assert.Single(view.GetList("alice", "pw-alice", "O3")).F_UserId);
-            Assert.Empty(view.GetList("alice", "wrong"));
+            Assert.Equal("alice", Assert.Single(view.GetList("alice", "******", "O3")).F_UserId);
+            Assert.Empty(view.GetList("alice", "pw-alice"));
             Assert.Empty(view.GetList("bob", "", "O3"));
         }
     }

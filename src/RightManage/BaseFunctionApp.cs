@@ -180,14 +180,14 @@ namespace Right.Application.RightManage
             return flag;
         }
         /// <summary>
-        /// Function codes are compared as strings, so "9" ranks above "10". The returned entity has
-        /// the highest code under that ordering, or null if the module is empty.
+        /// Function codes are numbers: a longer code ranks higher, so "10" ranks above "9". The
+        /// returned entity has the highest code, or null if the module is empty.
         /// </summary>
         public Base_FunctionNOEntity GetMaxCodeInModel(string modelId)
         {
             var expression = ExtLinq.True<Base_FunctionNOEntity>();
             expression = expression.And(t => t.F_ModelId == modelId);
-            return service.IQueryable(expression).OrderByDescending(x => x.F_FunctionCode).FirstOrDefault();
+            return service.IQueryable(expression).OrderByDescending(x => x.F_FunctionCode.Length).ThenByDescending(x => x.F_FunctionCode).FirstOrDefault();
         }
     }
 }

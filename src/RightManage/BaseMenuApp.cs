@@ -239,7 +239,7 @@ namespace Right.Application.RightManage
                             // FunctionNoFrom throws here, and the catch turns that into a false
                             // result.
                             funcNo = modModel.F_FunctionNoFrom.Value.ToString();
-                            var functmps = dataBase.IQueryable<Base_FunctionNOEntity>().Where(x => x.F_ModelId == modModel.F_Id).OrderByDescending(x => x.F_FunctionCode).FirstOrDefault();
+                            var functmps = dataBase.IQueryable<Base_FunctionNOEntity>().Where(x => x.F_ModelId == modModel.F_Id).OrderByDescending(x => x.F_FunctionCode.Length).ThenByDescending(x => x.F_FunctionCode).FirstOrDefault();
                             if (functmps != null)
                             {
                                 funcNo = (Convert.ToInt32(functmps.F_FunctionCode) + 1).ToString();
@@ -497,7 +497,7 @@ namespace Right.Application.RightManage
                                 return false;
                             }
                             funcNo = modModel.F_FunctionNoFrom.Value.ToString();
-                            var functmps = dataBase.IQueryable<Base_FunctionNOEntity>().Where(x => x.F_ModelId == modModel.F_Id).OrderByDescending(x => x.F_FunctionCode).FirstOrDefault();
+                            var functmps = dataBase.IQueryable<Base_FunctionNOEntity>().Where(x => x.F_ModelId == modModel.F_Id).OrderByDescending(x => x.F_FunctionCode.Length).ThenByDescending(x => x.F_FunctionCode).FirstOrDefault();
                             if (functmps != null)
                             {
                                 funcNo = (Convert.ToInt32(functmps.F_FunctionCode) + 1).ToString();

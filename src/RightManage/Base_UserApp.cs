@@ -137,6 +137,8 @@ namespace Right.Application.RightManage
                 itemsEntity.F_OrganizationId = orginfo.F_OrganizationId;
                 itemsEntity.F_StrongHoldId = orginfo.F_StrongHoldId;
                 itemsEntity.F_CompanyId = orginfo.F_CompanyId;
+                string userPassword = itemsEntity.F_PassWord;
+                itemsEntity.F_PassWord = "******";
                 service.Insert(itemsEntity);
                 //为用户添加密码信息
                 using (var db = new Right.Data.RepositoryBase().BeginTrans())
@@ -146,7 +148,7 @@ namespace Right.Application.RightManage
                     userLogOnEntity.F_UserId = itemsEntity.F_Id;
                     userLogOnEntity.F_Question = itemsEntity.F_UserId;
                     userLogOnEntity.F_AnswerQuestion = itemsEntity.F_UserName;
-                    userLogOnEntity.F_UserPassword = itemsEntity.F_PassWord;
+                    userLogOnEntity.F_UserPassword = userPassword;
                     userLogOnEntity.F_UserSecretkey = Code.Md5.md5(Code.Common.CreateNo(), 16).ToLower();
                     userLogOnEntity.F_UserPassword = Code.Md5.md5(Code.DESEncrypt.Encrypt(Code.Md5.md5(userLogOnEntity.F_UserPassword, 32).ToLower(), userLogOnEntity.F_UserSecretkey).ToLower(), 32).ToLower();
                     db.Insert(userLogOnEntity);
