@@ -175,8 +175,7 @@ namespace Right.Application.RightManage
                     SELECT * from cte
                ";
             DbParameter[] parameters = new DbParameter[] { new SqlParameter("@orgId", (object)orgId ?? DBNull.Value) };
-            List<BASE_ORGANIZATIONEntity> orgList = service.FindList(sqlStr, parameters);
-            return orgList;
+            return service.FindList(sqlStr, parameters);
         }
 
         /// <summary>

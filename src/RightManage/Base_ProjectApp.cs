@@ -46,8 +46,7 @@ namespace Right.Application.RightManage
         public void DeleteForm(string keyValue)
         {
             // A project still referenced by models cannot be deleted.
-            bool bol = new Base_ModelApp().CheckModelInProject(keyValue);
-            if (bol)
+            if (new Base_ModelApp().CheckModelInProject(keyValue))
             {
                 throw new Exception(App_GlobalResources.Lang.Base_scsbczddxybyy);
             }
@@ -76,11 +75,9 @@ namespace Right.Application.RightManage
         /// <returns></returns>
         public bool CheckProjectCodeExists(string projectCode)
         {
-            bool rv = false;
             // An exact, case-sensitive match in the query, checked across all companies and
             // including the record being edited.
-            rv = service.IQueryable().Where(x => x.F_ProjectCode == projectCode).Any();
-            return rv;
+            return service.IQueryable().Where(x => x.F_ProjectCode == projectCode).Any();
         }
     }
 }

@@ -24,8 +24,7 @@ namespace Right.Application.RightManage
         public List<Base_SysCodeNameEntity> GetList(string cookieName)
         {
             // Loads the whole table into memory with no filter or ordering.
-            var list = this.service.IQueryable().ToList();
-            return list;
+            return this.service.IQueryable().ToList();
         }
     }
 }
