@@ -21,7 +21,7 @@ namespace Right.Domain
             {
                 GetType().GetProperty("F_CreatorUserId")?.SetValue(this, op.UserId);
             }
-            GetType().GetProperty("F_CreatorTime")?.SetValue(this, (DateTime?)DateTime.Now);
+            GetType().GetProperty("F_CreatorTime")?.SetValue(this, DateTime.Now);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Right.Application.RightManage
 {
     public class Base_ModelApp
     {
-        private Right.Domain.IRepository.RightManage.IBase_ModelRepository funService = new Base_ModelRepository();
+        private IBase_ModelRepository funService = new Base_ModelRepository();
 
 
         private IBase_ModelRepository service = new Base_ModelRepository();

@@ -69,7 +69,7 @@ namespace Right.Application.RightManage
                 codeInfo = entitys;
             }
             string sysLang = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
-            return codeInfo.Where(x => x.F_LuanguageId.ToUpper() == sysLang.ToUpper()).ToList<Right.Domain.Entity.RightManage.V_SysCodeInfoEntity>();
+            return codeInfo.Where(x => x.F_LuanguageId.ToUpper() == sysLang.ToUpper()).ToList();
         }
     }
 }
