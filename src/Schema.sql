@@ -145,8 +145,9 @@ GO
 
 -- 用户及其公司编号
 CREATE VIEW V_UserLogin AS
-SELECT u.F_Id, u.F_UserId, u.F_PassWord, o.F_ORGANIZATIONNO
-FROM Base_User u LEFT JOIN BASE_ORGANIZATION o ON o.F_Id = u.F_CompanyId;
+SELECT u.F_Id, u.F_UserId, l.F_UserPassword AS F_PassWord, o.F_ORGANIZATIONNO
+FROM Base_User u LEFT JOIN UserLogOn l ON l.F_UserId = u.F_Id
+LEFT JOIN BASE_ORGANIZATION o ON o.F_Id = u.F_CompanyId;
 GO
 
 -- 系统字典

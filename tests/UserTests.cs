@@ -100,10 +100,12 @@ namespace Right.Application.Tests
         [Fact]
         public void LoginViewFindsUserByAccountCompanyNumberAndPassword()
         {
-            AddUser(AddCompany()[2], "alice");
+            var alice = AddUser(AddCompany()[2], "alice");
             AddUser("", "bob");
             var view = new V_UserLoginApp();
-            Assert.Equal("alice", Assert.Single(view.GetList("alice", "******", "O3")).F_UserId);
+            var stored = new UserLogOnApp().GetForm(alice.F_Id).F_UserPassword;
+            Assert.Equal("alice", Assert.Single(view.GetList("alice", stored, "O3")).F_UserId);
+            Assert.Empty(view.GetList("alice", "******", "O3"));
             Assert.Empty(view.GetList("alice", "pw-alice"));
             Assert.Empty(view.GetList("bob", "", "O3"));
         }
